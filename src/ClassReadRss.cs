@@ -29,7 +29,7 @@ namespace 人事信息管理软件
                 // entities.
                 settings.DtdProcessing = DtdProcessing.Ignore;
                 settings.XmlResolver = null;
-                using (XmlReader reader = XmlReader.Create("http://news.example/rss/", settings))
+                using (XmlReader reader = XmlReader.Create(System.Configuration.ConfigurationManager.AppSettings["rss"], settings))
                 {
                     xmlDoc.Load(reader);
                 }
