@@ -92,7 +92,7 @@ namespace 人事信息管理软件
         }
 
         //员工列表
-        internal void Fill()
+        void Fill()
         {
             DataSet ds = new DataSet();
             OleDbConnection conn = new OleDbConnection(ConfigurationManager.ConnectionStrings["人事信息管理软件.Properties.Settings.dataConnectionString"].ConnectionString);
