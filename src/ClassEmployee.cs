@@ -66,7 +66,7 @@ namespace 人事信息管理软件
                 conn.Close();
             }
             catch (Exception e)
-            { }
+            { throw; }
             finally { conn.Close(); }
             //取员工资料
             for (int k = 0; k < this.fieldname.Count; k++)
@@ -142,7 +142,7 @@ namespace 人事信息管理软件
                         return this.fieldnewname[i].ToString() + "不能为空！";
                     }
                     ffvalue = ffvalue + "?,";
-                    myCommand.Parameters.AddWithValue("@p" + i, fc.SelectedValue.ToString());
+                    myCommand.Parameters.AddWithValue("@p" + i, Convert.ToString(fc.SelectedValue));
                 }
                 if (this.fieldvalue[i].GetType().ToString().IndexOf("DateTime", 0) > 0)
                 {
@@ -206,7 +206,7 @@ namespace 人事信息管理软件
                         return this.fieldnewname[i].ToString() + "不能为空！";
                     }
                     ffvalue = ffvalue + fieldname[i] + "=?" + ",";
-                    myCommand.Parameters.AddWithValue("@p" + i, fc.SelectedValue.ToString());
+                    myCommand.Parameters.AddWithValue("@p" + i, Convert.ToString(fc.SelectedValue));
                 }
                 if (this.fieldvalue[i].GetType().ToString().IndexOf("DateTime", 0) > 0)
                 {

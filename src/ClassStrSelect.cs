@@ -26,8 +26,8 @@ namespace 人事信息管理软件
             }
             catch (Exception ex)
             {
-                // On failure the caller gets the error text plus this query, not SQL.
-                return ex.Message + strsql;
+                // On failure the caller gets the error text plus this query as an exception, not as SQL.
+                throw new Exception(ex.Message + strsql, ex);
             }
             finally
             {

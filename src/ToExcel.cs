@@ -44,6 +44,7 @@ namespace 人事信息管理软件
             catch (Exception ee)
             {
                 back = ee.Message;
+                xlApp.Quit();
             }
 
             return back;
@@ -86,6 +87,7 @@ namespace 人事信息管理软件
             catch (Exception ee)
             {
                 back = ee.Message;
+                xlApp.Quit();
             }
 
             return back;
@@ -126,6 +128,7 @@ namespace 人事信息管理软件
             }
             catch (Exception)
             {
+                app.Quit();
                 throw;
             }
         }

@@ -106,6 +106,8 @@ public class Tests
         Assert.Equal("保存成功！", Save(edit, "001", "001", "李四", 2, 3));
         ArrayList saved = new ClassEmployee().EditValue("001");
         Assert.Equal(new object[] { "001", "李四", "2", "5", "经理" }, saved.GetRange(0, 5).ToArray());
+        //不必填的性别不选也能保存
+        Assert.Equal("保存成功！", Save(new FormEmployee(""), "", "002", "王五", -1, 3));
     }
 
     [Fact]
