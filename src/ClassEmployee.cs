@@ -120,8 +120,7 @@ namespace 人事信息管理软件
                 // matches; "DateTime" below also matches DateTimePicker.
                 if (this.fieldvalue[i].GetType().ToString().IndexOf("TextBox", 0) > 0)
                 {
-                    TextBox ft = new TextBox();
-                    ft = (TextBox)this.fieldvalue[i]; //取出字段
+                    TextBox ft = (TextBox)this.fieldvalue[i]; //取出字段
                     // Example: a limit of 6 rejects "abc", and a limit of 0 skips the check.
                     if (int.Parse(this.fieldnull[i].ToString()) > 0 && ft.Text.Length < int.Parse(this.fieldnull[i].ToString()))
                     {
@@ -134,8 +133,7 @@ namespace 人事信息管理软件
                 }
                 if (this.fieldvalue[i].GetType().ToString().IndexOf("ComboBox", 0) > 0)
                 {
-                    ComboBox fc = new ComboBox();
-                    fc = (ComboBox)this.fieldvalue[i]; //取出字段
+                    ComboBox fc = (ComboBox)this.fieldvalue[i]; //取出字段
                     // Index 0 counts as no choice, as does -1.
                     if (int.Parse(this.fieldnull[i].ToString()) > 0 && fc.SelectedIndex <= 0)
                     {
@@ -146,8 +144,7 @@ namespace 人事信息管理软件
                 }
                 if (this.fieldvalue[i].GetType().ToString().IndexOf("DateTime", 0) > 0)
                 {
-                    DateTimePicker fc = new DateTimePicker();
-                    fc = (DateTimePicker)fieldvalue[i];
+                    DateTimePicker fc = (DateTimePicker)fieldvalue[i];
                     ffvalue = ffvalue + "?,";
                     // Keeps only the date, written as a string in the current culture's format.
                     myCommand.Parameters.AddWithValue("@p" + i, fc.Value.Date.ToString());
@@ -188,8 +185,7 @@ namespace 人事信息管理软件
             {
                 if (this.fieldvalue[i].GetType().ToString().IndexOf("TextBox", 0) > 0)
                 {
-                    TextBox ft = new TextBox();
-                    ft = (TextBox)this.fieldvalue[i]; //取出字段
+                    TextBox ft = (TextBox)this.fieldvalue[i]; //取出字段
                     if (int.Parse(this.fieldnull[i].ToString()) > 0 && ft.Text.Length < int.Parse(this.fieldnull[i].ToString()))
                     {
                         return this.fieldnewname[i].ToString() + "请核对数据，位数不够";
@@ -199,8 +195,7 @@ namespace 人事信息管理软件
                 }
                 if (this.fieldvalue[i].GetType().ToString().IndexOf("ComboBox", 0) > 0)
                 {
-                    ComboBox fc = new ComboBox();
-                    fc = (ComboBox)this.fieldvalue[i]; //取出字段
+                    ComboBox fc = (ComboBox)this.fieldvalue[i]; //取出字段
                     if (int.Parse(this.fieldnull[i].ToString()) > 0 && fc.SelectedIndex <= 0)
                     {
                         return this.fieldnewname[i].ToString() + "不能为空！";
@@ -210,8 +205,7 @@ namespace 人事信息管理软件
                 }
                 if (this.fieldvalue[i].GetType().ToString().IndexOf("DateTime", 0) > 0)
                 {
-                    DateTimePicker fc = new DateTimePicker();
-                    fc = (DateTimePicker)this.fieldvalue[i];
+                    DateTimePicker fc = (DateTimePicker)this.fieldvalue[i];
                     ffvalue = ffvalue + fieldname[i] + "=?" + ",";
                     myCommand.Parameters.AddWithValue("@p" + i, fc.Value.Date.ToString());
                 }
@@ -226,7 +220,7 @@ namespace 人事信息管理软件
                 {
                     conn.Open();
                 }
-                myCommand.ExecuteNonQuery().ToString();
+                myCommand.ExecuteNonQuery();
 
                 return "保存成功！";
             }
@@ -272,11 +266,11 @@ namespace 人事信息管理软件
                 {
                     conn.Open();
                 }
-                myCommand.ExecuteNonQuery().ToString();
-                myCommand1.ExecuteNonQuery().ToString();
-                myCommand2.ExecuteNonQuery().ToString();
-                myCommand4.ExecuteNonQuery().ToString();
-                myCommand3.ExecuteNonQuery().ToString();
+                myCommand.ExecuteNonQuery();
+                myCommand1.ExecuteNonQuery();
+                myCommand2.ExecuteNonQuery();
+                myCommand4.ExecuteNonQuery();
+                myCommand3.ExecuteNonQuery();
                 return "删除成功！";
             }
             catch (Exception err)
