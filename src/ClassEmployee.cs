@@ -241,8 +241,8 @@ namespace 人事信息管理软件
             OleDbCommand myCommand = new OleDbCommand();
             OleDbCommand myCommand1 = new OleDbCommand();
             OleDbCommand myCommand2 = new OleDbCommand();
-            OleDbCommand myCommand4 = new OleDbCommand();
             OleDbCommand myCommand3 = new OleDbCommand();
+            OleDbCommand myCommand4 = new OleDbCommand();
             myCommand.Connection = conn;
             myCommand.CommandText = "delete * FROM Lag_Employee where 字段1 like ?";
             myCommand.Parameters.AddWithValue("@id", id ?? "");
@@ -252,12 +252,12 @@ namespace 人事信息管理软件
             myCommand2.Connection = conn;
             myCommand2.CommandText = "delete * FROM 宿舍 where 员工编号 like ?";
             myCommand2.Parameters.AddWithValue("@id", id ?? "");
-            myCommand4.Connection = conn;
-            myCommand4.CommandText = "delete * FROM 工作表现 where 员工编号 like ?";
-            myCommand4.Parameters.AddWithValue("@id", id ?? "");
             myCommand3.Connection = conn;
-            myCommand3.CommandText = "delete * FROM 合同 where 员工编号 like ?";
+            myCommand3.CommandText = "delete * FROM 工作表现 where 员工编号 like ?";
             myCommand3.Parameters.AddWithValue("@id", id ?? "");
+            myCommand4.Connection = conn;
+            myCommand4.CommandText = "delete * FROM 合同 where 员工编号 like ?";
+            myCommand4.Parameters.AddWithValue("@id", id ?? "");
             // No transaction: if one delete fails, the earlier deletes stay done and the error
             // text is returned.
             try
@@ -269,8 +269,8 @@ namespace 人事信息管理软件
                 myCommand.ExecuteNonQuery();
                 myCommand1.ExecuteNonQuery();
                 myCommand2.ExecuteNonQuery();
-                myCommand4.ExecuteNonQuery();
                 myCommand3.ExecuteNonQuery();
+                myCommand4.ExecuteNonQuery();
                 return "删除成功！";
             }
             catch (Exception err)
