@@ -65,8 +65,6 @@ namespace 人事信息管理软件
                 }
                 conn.Close();
             }
-            catch (Exception e)
-            { throw; }
             finally { conn.Close(); }
             //取员工资料
             for (int k = 0; k < this.fieldname.Count; k++)
