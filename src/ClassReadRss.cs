@@ -34,17 +34,17 @@ namespace 人事信息管理软件
                     xmlDoc.Load(reader);
                 }
 
-                XmlNode rootmenu, menu;
-                rootmenu = xmlDoc.SelectSingleNode("rss");
-                menu = rootmenu.SelectSingleNode("channel");
+                XmlNode rss, channel;
+                rss = xmlDoc.SelectSingleNode("rss");
+                channel = rss.SelectSingleNode("channel");
                 int x=0;
-                foreach(XmlNode node in menu)
+                foreach(XmlNode node in channel)
                 {
                     if (node.Name == "item")
                     {
                         // Children are read by position, not by name.
-                        str[0, x] = node.ChildNodes[1].InnerText.ToString();
-                        str[1, x] = node.ChildNodes[0].InnerText.ToString();
+                        str[0, x] = node.ChildNodes[1].InnerText;
+                        str[1, x] = node.ChildNodes[0].InnerText;
                         //如果Item的个数更改要记得及时将对应个数更改，要和Xml文件的个数相对应。带循环的读取可以免去这个步骤
 
                         x++;
