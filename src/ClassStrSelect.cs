@@ -1,5 +1,4 @@
 using System;
-using System.Linq;
 using System.Data.OleDb;
 using System.Data;
 using System.Configuration;
