@@ -151,7 +151,6 @@ namespace 人事信息管理软件
                 sheets = wb.Worksheets;
                 ts = (Excel.Worksheet)sheets.get_Item(1);
                 ts.Activate();
-                int i = 0;
                 // j counts from 1, eight items per row from row 2: j=1..7 land in columns 1-7 of
                 // row 2, j=8 in column 8 of the same row, and j=9 starts row 3.
                 for (int j = 1; j <= al_employee.Count; j++)
@@ -160,13 +159,10 @@ namespace 人事信息管理软件
                         ts.Cells[j / 8 + 2, j % 8] = "'" + al_employee[j - 1].ToString();
                     else
                         ts.Cells[j / 8 + 1, 8] = "'" + al_employee[j - 1].ToString();
-                    
-                    i = j;
                 }
-                // i ends as the item count. The closing line goes in column 1 of the row after the
-                // last filled row, e.g. 8 items put it in row 3, 9 in row 4, and an empty list in
-                // row 2.
-                ts.Cells[(i + 7) / 8 + 2, 1] = jl;
+                // The closing line goes in column 1 of the row after the last filled row, e.g. 8
+                // items put it in row 3, 9 in row 4, and an empty list in row 2.
+                ts.Cells[(al_employee.Count + 7) / 8 + 2, 1] = jl;
                 
                 app.Visible = true;
             }
