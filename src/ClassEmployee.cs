@@ -96,7 +96,7 @@ namespace 人事信息管理软件
                 conn1.Close();
                 return fieldeditvalue;
             }
-            catch (Exception err)
+            catch (Exception)
             {
                 // On error, returns whatever values were read before it.
                 return fieldeditvalue;
